@@ -25,7 +25,10 @@ while (!Host.Quit && (line = Console.ReadLine()) != null)
         string[] axis = rest.Split(' ');
         Host.Axes[axis[0]] = Number(axis[1]);
     }
-    else if (words[0] == "ride") Ride(rest);
+    else if (words[0] == "ride")
+    {
+        if (!Scenes.Ride(rest)) Console.WriteLine("nothing to ride through named " + rest);
+    }
     else if (words[0] != "") Press(words[0], rest);
     Show();
 }
@@ -49,19 +52,6 @@ static void Press(string method, string argument)
         var (script, info) = scripts.First();
         info.Invoke(script, argument == null ? null : new object[] { int.Parse(argument) });
         Host.Step(Frame);
-    }
-}
-
-// Sends the bike through a trigger as the physics engine does: enter, then exit.
-static void Ride(string name)
-{
-    GameObject gate = GameObject.Find(name);
-    GameObject bike = GameObject.FindGameObjectWithTag("Player");
-    if (gate == null || bike == null) Console.WriteLine("nothing to ride through named " + name);
-    else
-    {
-        gate.SendMessage("OnTriggerEnter", bike.GetComponent<Collider>());
-        gate.SendMessage("OnTriggerExit", bike.GetComponent<Collider>());
     }
 }
 

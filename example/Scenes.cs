@@ -18,6 +18,17 @@ public static class Scenes
         Host.Scenes["Game Play"] = RaceScene;
     }
 
+    /// <summary>Sends the bike through a trigger as the physics engine does: enter, then exit.</summary>
+    public static bool Ride(string name)
+    {
+        GameObject gate = GameObject.Find(name);
+        GameObject bike = GameObject.FindGameObjectWithTag("Player");
+        if (gate == null || bike == null) return false;
+        gate.SendMessage("OnTriggerEnter", bike.GetComponent<Collider>());
+        gate.SendMessage("OnTriggerExit", bike.GetComponent<Collider>());
+        return true;
+    }
+
     static void VehicleScene()
     {
         var shop = new GameObject("Vehicle Selection").AddComponent<VehicleSelectiion>();

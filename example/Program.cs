@@ -40,16 +40,15 @@ static float Number(string text) => float.Parse(text, CultureInfo.InvariantCultu
 static void Press(string method, string argument)
 {
     Button button = GameObject.Find(method + " " + argument)?.GetComponent<Button>();
-    var scripts = from script in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()
-                  let info = script.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)
-                  where info != null && info.GetParameters().Length == (argument == null ? 0 : 1)
-                  select (script, info);
+    var (script, info) = (from candidate in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()
+                          let found = candidate.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)
+                          where found != null && found.GetParameters().Length == (argument == null ? 0 : 1)
+                          select (candidate, found)).FirstOrDefault();
     if (button != null && !button.interactable) Console.WriteLine("that button is locked");
-    else if (!scripts.Any()) Console.WriteLine("no such button: " + method);
+    else if (script == null) Console.WriteLine("no such button: " + method);
     else
     {
         Host.Step(Frame);
-        var (script, info) = scripts.First();
         info.Invoke(script, argument == null ? null : new object[] { int.Parse(argument) });
         Host.Step(Frame);
     }

@@ -135,10 +135,10 @@ public class GameManager : MonoBehaviour {
         if (GameStart)
         {
             Timer -= Time.deltaTime;
-            // Example: Timer 75.4 shows "1:15". Seconds are rounded, not truncated, so 59.6 gives
-            // "0:60".
+            // Example: Timer 75.4 shows "1:15". Seconds are truncated like the minutes, so 59.6
+            // gives "0:59".
             string minutes = ((int)Timer / 60).ToString();
-            string seconds = (Timer % 60).ToString("f0");
+            string seconds = ((int)Timer % 60).ToString();
 
             // GameOver stops this block from running twice. GameStop also clears GameStart, so the
             // timer stops counting after this.
@@ -174,9 +174,8 @@ public class GameManager : MonoBehaviour {
         // Player back button
         if (Application.platform == RuntimePlatform.Android)
         {
-            // GetKey stays true for every frame the key is held, so PauseGame runs again on each
-            // of those frames.
-            if (Input.GetKey(KeyCode.Escape))
+            // One pause a press, and none once the race is over or already paused.
+            if (Input.GetKeyDown(KeyCode.Escape) && !GameOver && !PausePanel.activeSelf)
             {
                 PauseGame();
 

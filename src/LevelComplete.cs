@@ -3,8 +3,8 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Finish-line trigger. The level counts as complete only when the bike leaves the trigger with
-/// CheckPoints equal to the level's required points.
+/// Finish-line trigger. The level counts as complete only when the bike leaves the trigger while the
+/// race runs, with CheckPoints equal to the level's required points.
 /// </summary>
 public class LevelComplete : MonoBehaviour {
 
@@ -24,7 +24,7 @@ public class LevelComplete : MonoBehaviour {
 
     void OnTriggerExit(Collider Player)
     {
-        if(Player.tag== "Player")
+        if(Player.tag== "Player" && GameManager.Instance.GameStart)
         {
             // If the checkpoint count does not match, an alert slides in and slides back out after
             // 2 seconds.
@@ -33,12 +33,12 @@ public class LevelComplete : MonoBehaviour {
                 GameManager.Instance.LevelCompletePanel.SetActive(true);
                 LeanTween.moveY(GameManager.Instance.LevelCompletePanel.GetComponent<RectTransform>(), 0f, 1f).setDelay(0.1f);
                 string minutes = ((int)TotalTime / 60).ToString();
-                string seconds = (TotalTime % 60).ToString("f0");
+                string seconds = ((int)TotalTime % 60).ToString();
                 GameManager.Instance.TotalTimeTxt.text = minutes+":"+ seconds;
 
                 TimeLeft = GameManager.Instance.Timer;
                 string minutes2 = ((int)TimeLeft / 60).ToString();
-                string seconds2 = (TimeLeft % 60).ToString("f0");
+                string seconds2 = ((int)TimeLeft % 60).ToString();
                 GameManager.Instance.TimeLeftTxt.text = minutes2 + ":" + seconds2;
 
                 int CoinWin = Coins(TimeLeft, TotalTime);

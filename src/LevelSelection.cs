@@ -38,7 +38,7 @@ public class LevelSelection : MonoBehaviour {
         // Player back button
         if (Application.platform == RuntimePlatform.Android)
         {
-            if (Input.GetKey(KeyCode.Escape))
+            if (Input.GetKeyDown(KeyCode.Escape))
             {
                 BackScene();
 

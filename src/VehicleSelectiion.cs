@@ -146,7 +146,7 @@ public class VehicleSelectiion : MonoBehaviour {
         // Player back button
         if (Application.platform == RuntimePlatform.Android)
         {
-            if (Input.GetKey(KeyCode.Escape))
+            if (Input.GetKeyDown(KeyCode.Escape))
             {
                 BackScene();
                 return;

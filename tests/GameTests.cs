@@ -309,7 +309,7 @@ public class GameTests
         Scenes.Ride("Finish");
         Assert.True(Shown(game.LevelCompletePanel));
         Assert.Equal("1:0", game.TotalTimeTxt.text);
-        Assert.Equal("0:60", game.TimeLeftTxt.text);
+        Assert.Equal("0:59", game.TimeLeftTxt.text);
         Assert.Equal("300", game.GetCoins.text);
         Assert.Equal(300, PlayerPrefs.GetInt("Coins"));
         Assert.Equal(1, PlayerPrefs.GetInt("levelUnclock"));
@@ -425,9 +425,24 @@ public class GameTests
         Run(1f);
         Assert.True(Bike.position.z > 5 && Bike.forward.x > 0.1f);
 
+        // Held for half a second, then pressed again while paused: one pause, audio toggled once.
+        Host.Keys.Add(KeyCode.Escape);
+        Run(0.5f);
+        Host.Keys.Clear();
+        Run(1 / 60f);
         Host.Keys.Add(KeyCode.Escape);
         Run(1 / 60f);
         Assert.True(Shown(game.PausePanel));
+        Assert.Equal(0.01f, AudioListener.volume);
+        Host.Keys.Clear();
+        game.ResumeGame();
+        game.GameStop();
+        Run(1 / 60f);
+        Host.Keys.Add(KeyCode.Escape);
+        Run(1 / 60f);
+        Assert.False(Shown(game.PausePanel));
+        Host.Keys.Clear();
+        Run(1 / 60f);
 
         foreach ((string scene, string back) in new[] { ("Vehicle Selection", "Main Menu"), ("Level Selection", "Vehicle Selection") })
         {

@@ -24,6 +24,8 @@ namespace UnityEngine
 
         internal static readonly List<GameObject> Objects = new List<GameObject>();
         internal static string Pending;
+        /// <summary>The keys down in the frame before, so a key counts as pressed in its first frame only.</summary>
+        internal static readonly HashSet<KeyCode> Held = new HashSet<KeyCode>();
         static readonly List<Routine> routines = new List<Routine>();
         static int frame;
 
@@ -75,6 +77,8 @@ namespace UnityEngine
             Tick?.Invoke(Time.deltaTime);
             foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>())
                 body.transform.position += body.velocity * Time.deltaTime;
+            Held.Clear();
+            Held.UnionWith(Keys);
             if (Pending != null) Load(Pending);
         }
 

@@ -293,6 +293,7 @@ namespace UnityEngine
     public static class Input
     {
         public static bool GetKey(KeyCode key) => Host.Keys.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => Host.Keys.Contains(key) && !Host.Held.Contains(key);
         public static float GetAxis(string axisName) => Host.Axes.TryGetValue(axisName, out float value) ? value : 0;
         public static int touchCount => Host.TouchCount;
         public static Vector3 acceleration => Host.Acceleration;

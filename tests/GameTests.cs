@@ -59,6 +59,15 @@ public class GameTests
         return game;
     }
 
+    // Holds the back key for the given seconds, then runs a frame with it released.
+    static void Back(float seconds)
+    {
+        Host.Keys.Add(KeyCode.Escape);
+        Run(seconds);
+        Host.Keys.Clear();
+        Run(1 / 60f);
+    }
+
     static Transform Bike => GameObject.FindGameObjectWithTag("Player").transform;
 
     static bool Shown(GameObject ui) => ui.activeSelf;
@@ -426,23 +435,14 @@ public class GameTests
         Assert.True(Bike.position.z > 5 && Bike.forward.x > 0.1f);
 
         // Held for half a second, then pressed again while paused: one pause, audio toggled once.
-        Host.Keys.Add(KeyCode.Escape);
-        Run(0.5f);
-        Host.Keys.Clear();
-        Run(1 / 60f);
-        Host.Keys.Add(KeyCode.Escape);
-        Run(1 / 60f);
+        Back(0.5f);
+        Back(1 / 60f);
         Assert.True(Shown(game.PausePanel));
         Assert.Equal(0.01f, AudioListener.volume);
-        Host.Keys.Clear();
         game.ResumeGame();
         game.GameStop();
-        Run(1 / 60f);
-        Host.Keys.Add(KeyCode.Escape);
-        Run(1 / 60f);
+        Back(1 / 60f);
         Assert.False(Shown(game.PausePanel));
-        Host.Keys.Clear();
-        Run(1 / 60f);
 
         foreach ((string scene, string back) in new[] { ("Vehicle Selection", "Main Menu"), ("Level Selection", "Vehicle Selection") })
         {

@@ -5,9 +5,8 @@ using UnityEngine.SceneManagement;
 public class Splash : MonoBehaviour {
 
 	void Start () {
-        // -1 is Unity's SleepTimeout.NeverSleep, which keeps the screen awake for the rest of the
-        // session.
-        Screen.sleepTimeout = -1;
+        // Keeps the screen awake for the rest of the session.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         Invoke("MainMenu", 0.5f);
 	}
 

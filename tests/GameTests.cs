@@ -79,7 +79,7 @@ public class GameTests
     {
         Host.Load("Splash");
         Run(0.45f);
-        Assert.Equal(-1, Screen.sleepTimeout);
+        Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
         Assert.Equal("Splash", Host.Scene);
         Run(0.1f);
         Assert.Equal("Main Menu", Host.Scene);

@@ -272,6 +272,11 @@ namespace UnityEngine
         public static int sleepTimeout;
     }
 
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+    }
+
     /// <summary>Kept in memory; a key never set reads 0, as on a fresh install.</summary>
     public static class PlayerPrefs
     {

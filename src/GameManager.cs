@@ -164,8 +164,7 @@ public class GameManager : MonoBehaviour {
                 if (Timer < 10)
                 {
 
-                    Text AlertTimer = timertxt.GetComponent<Text>();
-                    AlertTimer.color = Color.red;
+                    timertxt.color = Color.red;
                 }
                 timertxt.text = minutes + ":" + seconds;
             }
@@ -198,8 +197,7 @@ public class GameManager : MonoBehaviour {
         StartTimer.text = "Go..!!!";
         yield return new WaitForSeconds(.7f);
         StartTimer.enabled = false;
-        GameObject TimerImage = StartTimer.transform.parent.gameObject;
-        TimerImage.SetActive(false);
+        StartTimer.transform.parent.gameObject.SetActive(false);
         GameStart = true;
         Controls.SetActive(true);
         // Looked up again here because on non-Android platforms Start never assigns BikeControls,
@@ -229,9 +227,7 @@ public class GameManager : MonoBehaviour {
         GameOver = true;
         timertxt.text = "0:0";
         Timer = 0;
-        GameObject Bike = GameObject.FindGameObjectWithTag("Player");
-        Rigidbody BikeBlock = Bike.GetComponent<Rigidbody>();
-        BikeBlock.velocity = new Vector3(0, 0, 0);
+        GameObject.FindGameObjectWithTag("Player").GetComponent<Rigidbody>().velocity = Vector3.zero;
         Controls.SetActive(false);
         TimerPanel.SetActive(false);
         BikeControls.activeControl = false;

@@ -17,8 +17,7 @@ public class LevelUnlock : MonoBehaviour {
         // must stay below the child count.
         for (int i = 0; i <=LevelToUnclock; i++)
         {
-            GameObject ToUnclock1 = transform.gameObject.transform.GetChild(i).gameObject;
-            ToUnclock = ToUnclock1.GetComponent<Button>();
+            ToUnclock = transform.GetChild(i).GetComponent<Button>();
             ToUnclock.interactable = true;
             
         }

@@ -71,8 +71,7 @@ public class VehicleSelectiion : MonoBehaviour {
 
     public void NextBike()
     {
-        GameObject Bike1 = GameObject.FindGameObjectWithTag("Player");
-        Destroy(Bike1);
+        Destroy(GameObject.FindGameObjectWithTag("Player"));
         // There are no bounds checks here. Update hides the right and left buttons at the ends of
         // the list to stay in range.
         Bike++;
@@ -107,8 +106,7 @@ public class VehicleSelectiion : MonoBehaviour {
 
     public void PreviousBike()
     {
-        GameObject Bike1 = GameObject.FindGameObjectWithTag("Player");
-        Destroy(Bike1);
+        Destroy(GameObject.FindGameObjectWithTag("Player"));
         Bike--;
         Instantiate(Bikes[Bike], BikePosition.transform.position, BikePosition.transform.rotation);
         BikePriceTxt.text = BikePrice[Bike].ToString();

@@ -9,7 +9,7 @@ using N = System.Numerics;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of ../shared/JOBS.md, then the rules they rest on. Each loads the real scenes
+/// One test for each thing the game does, then the rules they rest on. Each loads the real scenes
 /// through example/'s builders and steps frames through the host, as the game runs.
 /// </summary>
 public class GameTests

@@ -289,7 +289,7 @@ public class GameTests
 
         Run(10f);
         Assert.Equal("0:0", game.timertxt.text);
-        Assert.Equal(new Vector3(0, 0, 0), Bike.GetComponent<Rigidbody>().velocity);
+        Assert.Equal(Vector3.zero, Bike.GetComponent<Rigidbody>().velocity);
         Assert.False(Shown(game.Controls) || Shown(game.TimerPanel) || Shown(game.Arrow) || Shown(game.Pausebutton) || Shown(game.SkipBtn));
         Assert.True(Shown(game.GameOverPanel) && Shown(game.BannerAd));
         Assert.Equal(0, game.GameOverPanel.GetComponent<RectTransform>().anchoredPosition.y);
@@ -428,7 +428,7 @@ public class GameTests
         Assert.Equal(ControlMode.touch, control.controlMode);
         Host.Axes["Vertical"] = 1;
         Run(1f);
-        Assert.Equal(new Vector3(0, 0, 0), Bike.position);
+        Assert.Equal(Vector3.zero, Bike.position);
         Host.TouchCount = 1;
         Host.Acceleration = new Vector3(0.5f, 0, 0);
         Run(1f);
